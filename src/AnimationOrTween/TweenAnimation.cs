@@ -1,0 +1,46 @@
+using UnityEngine;
+
+namespace AnimationOrTween
+{
+	public enum Trigger
+	{
+		OnClick,
+		OnHover,
+		OnPress,
+		OnHoverTrue,
+		OnHoverFalse,
+		OnPressTrue,
+		OnPressFalse,
+		OnActivate,
+		OnActivateTrue,
+		OnActivateFalse,
+		OnDoubleClick,
+		OnSelect,
+		OnSelectTrue,
+		OnSelectFalse
+	}
+
+	public enum Direction
+	{
+		/// <summary>
+		/// The values are signed on purpose, so Forward and Reverse can be used as multipliers and
+		/// Toggle as zero.
+		/// </summary>
+		Reverse = -1,
+		Toggle = 0,
+		Forward = 1
+	}
+
+	public enum DisableCondition
+	{
+		DisableAfterReverse = -1,
+		DoNotDisable = 0,
+		DisableAfterForward = 1
+	}
+
+	public enum EnableCondition
+	{
+		DoNothing = 0,
+		EnableThenPlay = 1
+	}
+}

@@ -1,0 +1,49 @@
+using UnityEngine;
+
+public static class SaveScript {
+
+	public static int levelCountAct1 = 20;
+	public static int levelCountAct2 = 20;
+	public static int unlockCountAct1 = 2;
+	public static int unlockCountAct2 = 0;
+	public static int[] levelCount = {20, 20};
+	public static int[] unlockCount = new int[2];
+	/// <summary>
+	/// Zones values act as array indexes, so they must stay between 0 and 1 to match levelCount and
+	/// unlockCount.
+	/// </summary>
+	public static int currentZone = (int) Zones.Act1;
+	public static bool hasSave = false;
+	public static int flappyBestScore = 0;
+	
+	/**
+	 * Load every saved values from app's saved preference
+	 */
+	public static void LoadProgress() {
+		// Missing keys read as 0, and only the current zone's unlock count is loaded.
+		currentZone = PlayerPrefs.GetInt("currentZone");
+		unlockCount[currentZone] = PlayerPrefs.GetInt("unlockCount" + currentZone);
+		flappyBestScore = PlayerPrefs.GetInt("flappyBestScore");
+	}
+	
+	/// <summary>
+	/// Writes the values without calling PlayerPrefs.Save, so they are left to Unity's own flush.
+	/// </summary>
+	public static void SaveProgress() {
+		Debug.Log("SAEV");
+		PlayerPrefs.SetInt("currentZone", currentZone);
+		PlayerPrefs.SetInt("unlockCount" + currentZone, unlockCount[currentZone]);
+	}
+
+	public static void SaveInitialState() {
+		PlayerPrefs.SetInt("currentZone", currentZone);
+		// A new save starts with one level unlocked in the current zone.
+		PlayerPrefs.SetInt("unlockCount" + currentZone, 1);
+		PlayerPrefs.SetInt("hasSave", 1);
+		hasSave = true;
+	}
+
+	public static void SaveFlappy() {
+		PlayerPrefs.SetInt("flappyBestScore", flappyBestScore);
+	}
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+/// <summary>
+/// This class has no behaviour.
+/// </summary>
+public class timecheck : MonoBehaviour {
+
+	void Start () {
+
+	}
+	
+	void Update () {
+
+	}
+}
