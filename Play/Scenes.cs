@@ -209,14 +209,8 @@ public static class Scenes
 		GameObject section = Make ("Section");
 		LevelSection levelSection = section.AddComponent<LevelSection> ();
 		levelSection.person = PersonObject (Host.Prefab ("Person"), "common");
-		levelSection.booster = Host.Prefab ("Booster");
-		levelSection.booster.AddComponent<Collider> ().isTrigger = true;
-		levelSection.booster.AddComponent<AudioSource> ();
-		levelSection.booster.AddComponent<Booster> ();
-		levelSection.lifter = Host.Prefab ("Lifter");
-		levelSection.lifter.AddComponent<Collider> ().isTrigger = true;
-		levelSection.lifter.AddComponent<AudioSource> ();
-		levelSection.lifter.AddComponent<Lifter> ();
+		levelSection.booster = PadPrefab<Booster> ("Booster");
+		levelSection.lifter = PadPrefab<Lifter> ("Lifter");
 		levelSection.obstacle = Host.Prefab ("Obstacle");
 		levelSection.obstacle.tag = "Obstacle";
 		levelSection.obstacle.AddComponent<Collider> ();
@@ -237,6 +231,18 @@ public static class Scenes
 
 		Make ("Ads").AddComponent<MainGameAd> ();
 		UIRootObject ();
+	}
+
+	/// <summary>
+	/// A pad: a trigger with its sound and its script.
+	/// </summary>
+	static GameObject PadPrefab<T> (string name) where T : Component, new ()
+	{
+		GameObject pad = Host.Prefab (name);
+		pad.AddComponent<Collider> ().isTrigger = true;
+		pad.AddComponent<AudioSource> ();
+		pad.AddComponent<T> ();
+		return pad;
 	}
 
 	static GameObject PersonObject (GameObject person, string role)

@@ -104,20 +104,9 @@ public class InputTests : Run
 	{
 		Load ("Overview");
 		AndroidTouch input = Get<AndroidTouch> ("Input");
-		Touch (0, TouchPhase.Began, 500f);
-		Frames (1);
-		Touch (0, TouchPhase.Moved, 505f, 380f);
-		Frames (1);
-		Touch (0, TouchPhase.Ended, 505f, 380f);
-		Frames (1);
+		Stroke (505f, 380f);
 		Assert.True (input.IsTapped ());
-
-		Touch (0, TouchPhase.Began, 500f);
-		Frames (1);
-		Touch (0, TouchPhase.Moved, 511f);
-		Frames (1);
-		Touch (0, TouchPhase.Ended, 511f);
-		Frames (1);
+		Stroke (511f, 300f);
 		Assert.False (input.IsTapped ());
 
 		Touch (0, TouchPhase.Began, 500f);
@@ -136,6 +125,19 @@ public class InputTests : Run
 		Touch (0, TouchPhase.Ended, 400f);
 		Frames (1);
 		Assert.False (input.IsTapped ());
+	}
+
+	/// <summary>
+	/// One finger down at (500, 300), moved to (x, y), and lifted there.
+	/// </summary>
+	static void Stroke (float x, float y)
+	{
+		Touch (0, TouchPhase.Began, 500f);
+		Frames (1);
+		Touch (0, TouchPhase.Moved, x, y);
+		Frames (1);
+		Touch (0, TouchPhase.Ended, x, y);
+		Frames (1);
 	}
 
 	[Fact]

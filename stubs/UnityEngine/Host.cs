@@ -112,12 +112,10 @@ namespace UnityEngine
 			building = true;
 			scenes[index].Value ();
 			building = false;
-			foreach (GameObject o in objects.ToArray ()) {
-				if (o.InScene && o.activeInHierarchy) {
-					foreach (Component c in o.components.ToArray ()) {
-						if (c is Behaviour && !((Behaviour)c).awoken) {
-							Awake ((Behaviour)c);
-						}
+			foreach (GameObject o in Active ()) {
+				foreach (Behaviour b in o.GetComponents<Behaviour> ()) {
+					if (!b.awoken && o.activeInHierarchy) {
+						Awake (b);
 					}
 				}
 			}
