@@ -22,9 +22,9 @@ public class HUDController : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// FirstPersonController calls this on every frame once the run has ended; the first call
-	/// shows the results and starts the camera's move for mode (0 zooms out, 1 orbits). Type 1 is
-	/// flappy mode.
+	/// FirstPersonController calls this when the run ends, and may call it again on later frames
+	/// (after the end trigger it is called once); the first call shows the results and starts the
+	/// camera's move for mode (0 zooms out, 1 orbits). Type 1 is flappy mode.
 	/// </summary>
 	public void ShowResults (int mode, int type) {
 		if (isShowing) {

@@ -5,8 +5,9 @@ public class MenuClick : MonoBehaviour {
 	private AndroidTouch aTouch;
 	
 	void Start () {
-		// A first start saves the initial state, which opens level 1; then the saved progress is read back.
-		if (!PlayerPrefs.HasKey("hasSave")) {
+		// A first start saves the initial state, which opens level 1; then the saved progress is
+		// read back.
+		if(!PlayerPrefs.HasKey("hasSave")) {
 			SaveScript.SaveInitialState();
 		}
 		SaveScript.LoadProgress();

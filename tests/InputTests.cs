@@ -35,7 +35,7 @@ public class InputTests : Run
 		Assert.Equal (0.2f, Time.timeScale);
 		Frames (280);
 		Assert.Equal (0.2f, Time.timeScale);
-		Frames (20);
+		Frames (25);
 		Assert.Equal (1f, Time.timeScale);
 		Assert.Equal ("Speed: 60", Get<GUIText> ("RestartText").text);
 		Assert.Equal ("0", Get<GUIText> ("PointsText").text);

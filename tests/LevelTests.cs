@@ -17,6 +17,12 @@ public class LevelTests : Run
 	[Fact]
 	public void LevelStartsStillFillsItsAnchorsAndRunsTheSlowStart ()
 	{
+		// Started straight after the load, as a player may: the slowed start ends at the default step.
+		Application.LoadLevel ("Act1_1");
+		Click ("Start");
+		Frames (200);
+		Assert.Equal (0.02f, Time.fixedDeltaTime);
+
 		Load ("Act1_1");
 		foreach (string[] pair in new[] { new[] { "Person(Clone)", "PersonAnchor" }, new[] { "Booster(Clone)", "BoosterAnchor" },
 			new[] { "Lifter(Clone)", "LifterAnchor" }, new[] { "Obstacle(Clone)", "ObstacleAnchor" } }) {

@@ -76,7 +76,7 @@ public class MenuTests : Run
 		Assert.Equal (1f, items[2].transform.Find ("Lock").GetComponent<UISprite> ().alpha);
 		Assert.False (items[2].GetComponent<UIButton> ().enabled);
 
-		Click ("Back");
+		Click ("LevelItem(Clone)");
 		Assert.False (AdMobUnityPlugin.started);
 	}
 

@@ -119,6 +119,8 @@ namespace UnityEngine
 					}
 				}
 			}
+			// In Unity the scene's Starts run before any input, hit or load reaches it.
+			StartFresh ();
 		}
 
 		/// <summary>
@@ -328,14 +330,7 @@ namespace UnityEngine
 			nextTouches = new List<Touch> ();
 			nextKeys = new List<KeyCode> ();
 
-			for (List<Behaviour> fresh = Fresh (); fresh.Count > 0; fresh = Fresh ()) {
-				foreach (Behaviour b in fresh) {
-					if (b.gameObject.activeInHierarchy) {
-						b.started = true;
-						Call (b, "Start");
-					}
-				}
-			}
+			StartFresh ();
 			fixedTime += Time.frameDelta;
 			while (Time.timeScale > 0f && fixedTime >= Time.fixedDeltaTime) {
 				fixedTime -= Time.fixedDeltaTime;
@@ -356,6 +351,21 @@ namespace UnityEngine
 				int index = pendingLevel;
 				pendingLevel = -1;
 				Load (index);
+			}
+		}
+
+		/// <summary>
+		/// Start for behaviours that have not had it, then for those their Starts made.
+		/// </summary>
+		static void StartFresh ()
+		{
+			for (List<Behaviour> fresh = Fresh (); fresh.Count > 0; fresh = Fresh ()) {
+				foreach (Behaviour b in fresh) {
+					if (b.gameObject.activeInHierarchy) {
+						b.started = true;
+						Call (b, "Start");
+					}
+				}
 			}
 		}
 
