@@ -17,7 +17,8 @@ public class LevelTests : Run
 	[Fact]
 	public void LevelStartsStillFillsItsAnchorsAndRunsTheSlowStart ()
 	{
-		// Started straight after the load, as a player may: the slowed start ends at the default step.
+		// Started straight after the load, as a player may: the slowed start ends at the default
+		// step.
 		Application.LoadLevel ("Act1_1");
 		Click ("Start");
 		Frames (200);
