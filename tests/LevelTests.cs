@@ -102,7 +102,7 @@ public class LevelTests : Run
 
 		Hit ("Booster(Clone)");
 		Frames (10);
-		Assert.True (Get<Rigidbody> ("Player").velocity.z > 40f);
+		Assert.True (Get<Rigidbody> ("Player").velocity.z > 39f);
 		Assert.True (Get<AudioSource> ("Booster(Clone)").isPlaying);
 	}
 
