@@ -100,7 +100,7 @@ public class AndroidTouch : MonoBehaviour
 					fingers[touch.fingerId] = new Finger("down", touch.position, true);
 					lastFinger = touch.fingerId;
 				}
-				else if(touch.phase == TouchPhase.Ended)
+				else if(touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled)
 				{
 					if(fingers.ContainsKey(touch.fingerId))
 					{ 
@@ -198,11 +198,18 @@ public class AndroidTouch : MonoBehaviour
 				
 				pinchPrevDistance = curDistance;
 			}
-			
-			// The pinch ends only when one of two touches reports Ended in the same frame.
-			if(Input.touches[0].phase == TouchPhase.Ended || Input.touches[1].phase == TouchPhase.Ended)
-				isPinch = false;
 		}
+		
+		// The pinch ends when fewer than two of this frame's touches stay down: a pinch finger
+		// ends or is cancelled, or both lift while a third finger stays.
+		int down = 0;
+		foreach(Touch touch in Input.touches)
+		{
+			if(touch.phase != TouchPhase.Ended && touch.phase != TouchPhase.Canceled)
+				down++;
+		}
+		if(Input.touches.Length >= 2 && down < 2)
+			isPinch = false;
 	}
 	
 	void HandleTap()

@@ -125,6 +125,29 @@ public class InputTests : Run
 		Touch (0, TouchPhase.Ended, 400f);
 		Frames (1);
 		Assert.False (input.IsTapped ());
+
+		// A pinch also ends when a finger is cancelled, or when both lift while a third stays.
+		Pinch (200f, 200f);
+		Touch (0, TouchPhase.Stationary, 500f);
+		Touch (1, TouchPhase.Canceled, 700f);
+		Frames (1);
+		Touch (0, TouchPhase.Ended, 500f);
+		Frames (1);
+		Stroke (505f, 380f);
+		Assert.True (input.IsTapped ());
+		Pinch (200f, 200f);
+		Touch (0, TouchPhase.Stationary, 500f);
+		Touch (1, TouchPhase.Stationary, 700f);
+		Touch (2, TouchPhase.Began, 900f);
+		Frames (1);
+		Touch (0, TouchPhase.Ended, 500f);
+		Touch (1, TouchPhase.Ended, 700f);
+		Touch (2, TouchPhase.Stationary, 900f);
+		Frames (1);
+		Touch (2, TouchPhase.Ended, 900f);
+		Frames (1);
+		Stroke (505f, 380f);
+		Assert.True (input.IsTapped ());
 	}
 
 	/// <summary>
