@@ -46,17 +46,20 @@ public class Briefing : MonoBehaviour
 					if (!symbol.Equals('/')) { //not comment
 						
 						
-						// The previous line ended a passage, so open the next page's slot.
-						if (skipedLine) {
+						// A passage ended before, so a new '-' line opens the next page's slot.
+						if (skipedLine && symbol.Equals('-')) {
 							briefingList.Add(string.Empty);
 							spriteList.Add(string.Empty);
 							nameList.Add(string.Empty);
 							skipedLine = false;
 						}
 						
-						// A page takes the last '=' name and '%' sprite read before its '-' line.
-						nameList[i]		= tempName;
-						spriteList[i]	= tempSprite;
+						// A page takes the last '=' name and '%' sprite read before its '-' line; no
+						// slot is open from a passage's end to the next '-' line.
+						if (!skipedLine) {
+							nameList[i]		= tempName;
+							spriteList[i]	= tempSprite;
+						}
 						
 						
 						switch (symbol) {

@@ -114,11 +114,12 @@ public class MenuTests : Run
 	{
 		Load ("Act1_1_briefing");
 		// Page 1 takes the # and @ defaults; the > and plain line before it are dropped, those
-		// after it kept; pages 2 and 3 take the last = and %; the comment line is skipped.
+		// after it kept; pages 2 and 3 take the last = and %; the comment line is skipped; the
+		// plain line after the last page goes on with it.
 		Assert.Equal (new[] {
 			"Handler|face_handler|The square below is full tonight.\nGlide in low and keep your speed.\n",
 			"Scout|face_scout|Two of them stand by the fountain.",
-			"Scout|face_scout|The one in the crown is who we want."
+			"Scout|face_scout|The one in the crown is who we want.\nBring him down first."
 		}, Enumerable.Range (1, 3).Select (n => Get<UILabel> ("Title", n).text + "|"
 			+ Get<UISprite> ("FaceSprite", n).spriteName + "|" + Get<UILabel> ("Text", n).text));
 		Assert.Null (Find ("Page(Clone)", 4));
