@@ -23,9 +23,7 @@ public class LevelSelect : MonoBehaviour {
 		GameObject[] levelLists = GameObject.FindGameObjectsWithTag ("LevelList");
 		
 		foreach (GameObject go in levelLists) {
-			// Loops to levelCountAct1 for every zone, not to levelCount; the levelCount field set
-			// in Start is not read here.
-			for (int i = 0; i < SaveScript.levelCountAct1; i++) {
+			for (int i = 0; i < levelCount; i++) {
 				GameObject gameObject = (GameObject)Instantiate (listItem);
 				LevelItem levelItem = gameObject.GetComponent<LevelItem> ();
 				levelItem.levelName = "Act" + (currentZone + 1) + "_" + (i + 1);
