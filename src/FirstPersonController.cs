@@ -216,7 +216,7 @@ public class FirstPersonController : MonoBehaviour {
 			if (isHalting) {
 				if (rigidbody.velocity.z > failSpeed) {
 					isHalting = false;
-					haltTime = haltDuration;
+					haltTime = objectives.isFlappy ? 0.3f * haltDuration : haltDuration;
 				}
 			}
 				
@@ -431,7 +431,7 @@ public class FirstPersonController : MonoBehaviour {
 	public void SetDead (bool is_dead, int mode) {
 		isDead = is_dead;
 		isMoving = !is_dead;
-		if (isDead) {
+		if (isDead && hudController) {
 			if (objectives.isFlappy) {
 				// The second argument is 1 in flappy mode and 0 otherwise.
 				hudController.ShowResults (mode, 1);

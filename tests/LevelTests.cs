@@ -185,16 +185,24 @@ public class LevelTests : Run
 
 		// A halt ends the run after haltDuration, unless the player speeds up again first.
 		StartLevel ();
-		Rigidbody body = Get<Rigidbody> ("Player");
-		body.velocity = Vector3.zero;
-		Frames (50);
-		body.velocity = new Vector3 (0f, 0f, 31.5f);
-		Frames (2);
-		body.velocity = Vector3.zero;
+		HaltTwice (50);
 		Frames (50);
 		Assert.False (Player.IsDead ());
 		Frames (15);
 		Assert.True (Player.IsDead ());
+	}
+
+	/// <summary>
+	/// The player stops for that many frames, speeds up again for two, and stops once more.
+	/// </summary>
+	static void HaltTwice (int frames)
+	{
+		Rigidbody body = Get<Rigidbody> ("Player");
+		body.velocity = Vector3.zero;
+		Frames (frames);
+		body.velocity = new Vector3 (0f, 0f, 31.5f);
+		Frames (2);
+		body.velocity = Vector3.zero;
 	}
 
 	[Fact]
@@ -259,7 +267,8 @@ public class LevelTests : Run
 		Assert.True (Objectives.met);
 		Assert.Equal (2, PlayerPrefs.GetInt ("flappyBestScore"));
 
-		Get<Rigidbody> ("Player").velocity = Vector3.zero;
+		// 0.3 s of grace, after a recovery too.
+		HaltTwice (5);
 		Frames (25);
 		Assert.True (Player.IsDead ());
 		Assert.Equal ("Kills: 2\nBest: 2", Get<UILabel> ("Results").text);
