@@ -87,10 +87,12 @@ public class Objectives : MonoBehaviour {
 			int zone = SaveScript.currentZone;
 			
 			// The next level unlocks only when this level equals the zone's unlock count.
-			// Finishing the zone's last level adds one to the next zone's count instead.
+			// Finishing the zone's last level opens the next zone's first level instead, once,
+			// and only when there is a next zone.
 			if (lastLevel < SaveScript.levelCount[zone] && lastLevel == SaveScript.unlockCount[zone]) {
 				SaveScript.unlockCount[zone] += 1;
-			} else if (lastLevel >= SaveScript.levelCount[zone]) {
+			} else if (lastLevel >= SaveScript.levelCount[zone] && zone + 1 < SaveScript.unlockCount.Length
+				&& SaveScript.unlockCount[zone + 1] == 0) {
 				SaveScript.unlockCount[zone + 1] += 1;
 			}
 			

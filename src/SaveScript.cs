@@ -20,9 +20,10 @@ public static class SaveScript {
 	 * Load every saved values from app's saved preference
 	 */
 	public static void LoadProgress() {
-		// Missing keys read as 0, and only the current zone's unlock count is loaded.
+		// Missing keys read as 0. Every zone's unlock count is loaded, as SaveProgress writes them.
 		currentZone = PlayerPrefs.GetInt("currentZone");
-		unlockCount[currentZone] = PlayerPrefs.GetInt("unlockCount" + currentZone);
+		for (int zone = 0; zone < unlockCount.Length; zone++)
+			unlockCount[zone] = PlayerPrefs.GetInt("unlockCount" + zone);
 		flappyBestScore = PlayerPrefs.GetInt("flappyBestScore");
 	}
 	
@@ -32,7 +33,9 @@ public static class SaveScript {
 	public static void SaveProgress() {
 		Debug.Log("SAEV");
 		PlayerPrefs.SetInt("currentZone", currentZone);
-		PlayerPrefs.SetInt("unlockCount" + currentZone, unlockCount[currentZone]);
+		// Every zone's count, so a next zone opened by finishing this one is kept.
+		for (int zone = 0; zone < unlockCount.Length; zone++)
+			PlayerPrefs.SetInt("unlockCount" + zone, unlockCount[zone]);
 	}
 
 	public static void SaveInitialState() {

@@ -241,6 +241,18 @@ public class LevelTests : Run
 		MeetQuotas ("Act1_20");
 		Assert.Equal (3, SaveScript.unlockCount[0]);
 		Assert.Equal (1, SaveScript.unlockCount[1]);
+		MeetQuotas ("Act1_20");
+		Assert.Equal (1, SaveScript.unlockCount[1]);
+		// A new start reads the next zone's count back.
+		Host.prefsPath = Host.prefsPath;
+		SaveScript.unlockCount[1] = 0;
+		Load ("MainMenu");
+		Assert.Equal (1, SaveScript.unlockCount[1]);
+
+		// The last zone's last level has no next zone to open, and progress is still saved.
+		SaveScript.currentZone = 1;
+		MeetQuotas ("Act2_20");
+		Assert.Equal (1, PlayerPrefs.GetInt ("currentZone"));
 	}
 
 	static void MeetQuotas (string level)

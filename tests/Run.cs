@@ -19,6 +19,7 @@ public abstract class Run
 	protected Run ()
 	{
 		Host.prefsPath = Path.GetTempFileName ();
+		SaveScript.currentZone = (int) Zones.Act1;
 		Application.LoadLevel ("MainMenu");
 		Host.horizontal = 0f;
 		Time.timeScale = 1f;
