@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 17 to 19: the controls help, the prototype and the overview camera, and the input rules
+/// The controls help, the prototype and the overview camera, and the input rules
 /// that the flying rests on.
 /// </summary>
 public class InputTests : Run

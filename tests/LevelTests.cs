@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 7 to 16: a level from its start to its end, and the rules they rest on.
+/// A level from its start to its end, and the rules they rest on.
 /// </summary>
 public class LevelTests : Run
 {

@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 1 to 6: the main menu, its buttons, saved progress, level select and the briefing.
+/// The main menu, its buttons, saved progress, level select and the briefing.
 /// </summary>
 public class MenuTests : Run
 {
