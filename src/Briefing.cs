@@ -114,12 +114,12 @@ public class Briefing : MonoBehaviour
 			//instantiate page
 			GameObject page			= GameObject.Instantiate(pagePrefab) as GameObject;
 			UILabel nameLabel		= page.transform.FindChild("Title").GetComponent<UILabel>();
-			UISprite spriceSprite	= page.transform.FindChild("FaceSprite").GetComponent<UISprite>();
-			UILabel labelLabel		= page.transform.FindChild("Text").GetComponent<UILabel>();
+			UISprite faceSprite		= page.transform.FindChild("FaceSprite").GetComponent<UISprite>();
+			UILabel textLabel		= page.transform.FindChild("Text").GetComponent<UILabel>();
 			
 			nameLabel.text			= itemName;
-			spriceSprite.spriteName	= sprite;
-			labelLabel.text			= briefing;
+			faceSprite.spriteName	= sprite;
+			textLabel.text			= briefing;
 			
 			page.transform.parent	= container.transform;
 			page.transform.localScale	= new Vector3(1f, 1f, 1f);
