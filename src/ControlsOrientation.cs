@@ -2,14 +2,14 @@ using UnityEngine;
 
 public class ControlsOrientation : MonoBehaviour {
 
-	GameObject lsP, lsL;
+	GameObject controlsP, controlsL;
 	
 	[HideInInspector]
 	public bool changed;
 	
 	void Awake () {
-		lsP = GameObject.Find("Controls_Portrait");
-		lsL = GameObject.Find("Controls_Landscape");
+		controlsP = GameObject.Find("Controls_Portrait");
+		controlsL = GameObject.Find("Controls_Landscape");
 	}
 	
 	void Update () {
@@ -18,21 +18,21 @@ public class ControlsOrientation : MonoBehaviour {
 		
 		// If both layouts are active, both are cleared so the checks below activate the right one
 		// and raise changed.
-		if (lsL.activeSelf && lsP.activeSelf) {
-			lsL.SetActive(false);
-			lsP.SetActive(false);
+		if (controlsL.activeSelf && controlsP.activeSelf) {
+			controlsL.SetActive(false);
+			controlsP.SetActive(false);
 		}
 	
 		if ((Screen.width) > (Screen.height)){
-			if (!lsL.activeSelf) {
-				lsL.SetActive(true);
-				lsP.SetActive(false);
+			if (!controlsL.activeSelf) {
+				controlsL.SetActive(true);
+				controlsP.SetActive(false);
 				changed = true;
 			}
 		} else if ((Screen.width) <= (Screen.height)){
-			if (!lsP.activeSelf) {
-				lsP.SetActive(true);
-				lsL.SetActive(false);
+			if (!controlsP.activeSelf) {
+				controlsP.SetActive(true);
+				controlsL.SetActive(false);
 				changed = true;
 			}
 		}
