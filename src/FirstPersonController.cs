@@ -236,7 +236,7 @@ public class FirstPersonController : MonoBehaviour {
 					} else { 
 					// for tapping, this is gonna be hard to turn off.
 						if (aTouch.HasPress () && aTouch.fingers[aTouch.lastFinger].state.Equals ("held")) {
-							Vector2 touchPosition = (Vector2)(aTouch.fingers[aTouch.lastFinger].position);
+							Vector2 touchPosition = aTouch.fingers[aTouch.lastFinger].position;
 							float screenMiddle = Camera.main.pixelWidth / 2f;
 							// A touch exactly on the middle column leaves the sideways speed
 							// unchanged.

@@ -36,7 +36,7 @@ public class LevelSelect : MonoBehaviour {
 				
 					// unlockCount holds how many levels are open, so level i+1 is unlocked when
 					// the count is at least i+1; a count of 2 opens levels 1 and 2.
-					levelItem.isUnlocked = SaveScript.unlockCount [(int)currentZone] >= (i + 1);
+					levelItem.isUnlocked = SaveScript.unlockCount [currentZone] >= (i + 1);
 
 				if (levelItem.isUnlocked) {
 					gameObject.transform.FindChild ("Lock").GetComponent<UISprite> ().alpha = 0f;
