@@ -140,8 +140,6 @@ public class Briefing : MonoBehaviour
 	}
 	
 	public void Next() {
-		Transform obj 		= UICamera.lastHit.transform;
-		
 		pageList[currentPage].SetActive(false);
 		currentPage++;
 		

@@ -80,7 +80,6 @@ public class FirstPersonController : MonoBehaviour {
 	}
 	
 	IEnumerator StartSequence () {
-		float timeBefore = Time.realtimeSinceStartup;
 		// WaitForSeconds counts scaled time. At factor 10 the scale is 0.1, so this waits 0.2
 		// scaled seconds, about 2 real seconds.
 		yield return new WaitForSeconds (startSequenceTime * Time.timeScale);
@@ -352,7 +351,6 @@ public class FirstPersonController : MonoBehaviour {
 	IEnumerator ResetTimeScaleOverTime (float time_span) {
 		handlingBoost = 1f;
 		float elapsed = 0f;
-		float timeBefore = Time.realtimeSinceStartup;
 		while (elapsed < 1f) {
 			if (!isPaused) {
 				// Progress is in real seconds over time_span. Paused frames do not advance it.
@@ -364,7 +362,6 @@ public class FirstPersonController : MonoBehaviour {
 	}
 	
 	private void SetTimeScale (float time_scale, float time_span) {
-		float runtimeSinceLastFrame = Time.realtimeSinceStartup - prevRealTime;
 		// Mathf.Lerp clamps values over 1, so the last step lands exactly on the defaults.
 		Time.timeScale = Mathf.Lerp (slowTimeScale, time_scale, time_span);
 		Time.fixedDeltaTime = Mathf.Lerp (slowFixedDeltaTime, fixedDeltaTime, time_span);
