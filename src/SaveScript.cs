@@ -6,7 +6,7 @@ public static class SaveScript {
 	public static int levelCountAct2 = 20;
 	public static int unlockCountAct1 = 2;
 	public static int unlockCountAct2 = 0;
-	public static int[] levelCount = {20, 20};
+	public static int[] levelCount = {levelCountAct1, levelCountAct2};
 	public static int[] unlockCount = new int[2];
 	/// <summary>
 	/// Zones values act as array indexes, so they must stay between 0 and 1 to match levelCount and
